@@ -1,7 +1,6 @@
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using CustomBA.ViewModels;
 using CustomBA.Views;
-using CustomBA.Messages;
 using CustomBA.Models;
 
 namespace CustomBA

@@ -1,9 +1,21 @@
+using CustomBA.ViewModels;
+using CustomBA.Misc;
 using System.Windows;
 using System.Windows.Controls;
 
 namespace CustomBA.Views
 {
-    public partial class InstallWelcomeSubView : UserControl
+  /// <summary>
+  /// Interaction logic for InstallWelcomeSubView.xaml
+  /// </summary>
+  public partial class InstallWelcomeSubView : UserControl
+  {
+    /// <summary>
+    /// No behaviour beyond loading its XAML.
+    /// </summary>
+    public InstallWelcomeSubView()
     {
+      InitializeComponent();
     }
+  }
 }
