@@ -3,6 +3,8 @@ using CustomBA.ViewModels;
 using CustomBA.Views;
 using CustomBA.Models;
 
+[assembly: BootstrapperApplication(typeof(CustomBA.CustomBootstrapperApplication))]
+
 namespace CustomBA
 {
   public class CustomBootstrapperApplication : BootstrapperApplication
