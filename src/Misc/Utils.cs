@@ -16,13 +16,6 @@ namespace CustomBA.Misc
 
         public static void NavigateToUrl(string url)
         {
-            // Web pages share the startApp gate, so NavigateToUrlByResource and LaunchApp also do
-            // nothing once the user declines.
-            if (!startApp)
-            {
-                return;
-            }
-
             try
             {
                 System.Diagnostics.Process.Start(url);
@@ -35,6 +28,12 @@ namespace CustomBA.Misc
 
         public static void LaunchApp(string filename)
         {
+            // Only the program waits on the startApp choice: web pages open whatever it is.
+            if (!startApp)
+            {
+                return;
+            }
+
             NavigateToUrl(filename);
         }
 

@@ -35,7 +35,7 @@ namespace CustomBA.Views
 
     private void btnILanmenia_Click(object sender, RoutedEventArgs e)
     {
-      Utils.NavigateToUrlByResource("InfoBtnILanmeniaUrl");
+      Utils.NavigateToUrlByResource("InfoBtnDorteVioUrl");
     }
 
     /// <summary>
