@@ -356,14 +356,14 @@ namespace CustomBA.ViewModels
         {
             // State also changes inside engine callbacks. Invoke runs the command and page
             // notifications on the UI thread and blocks the caller until they finish.
-            CustomBootstrapperApplication.Dispatcher.Invoke((Action)(
+            CustomBootstrapperApplication.Dispatcher.Invoke(
                 () =>
                 {
                     ((DelegateCommand)InstallCommand).RaiseCanExecuteChanged();
                     ((DelegateCommand)UninstallCommand).RaiseCanExecuteChanged();
                     ((DelegateCommand)CancelCommand).RaiseCanExecuteChanged();
                     this.RaisePropertyChanged(() => MainPage);
-                }));
+                });
         }
 
         /// <summary>
