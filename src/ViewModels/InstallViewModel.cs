@@ -169,9 +169,7 @@ namespace CustomBA.ViewModels
         /// </summary>
         private void SilentModeActions()
         {
-            Display displaylevel = model.BootstrapperApplication.Command.Display;
-
-            if (displaylevel != Display.Full)
+            if (model.DisplayLevel != Display.Full)
             {
                 switch (State)
                 {
@@ -189,9 +187,7 @@ namespace CustomBA.ViewModels
 
         private void PostInstallActions()
         {
-            Display displaylevel = model.BootstrapperApplication.Command.Display;
-
-            if (displaylevel == Display.Full)
+            if (model.DisplayLevel == Display.Full)
             {
                 switch (State)
                 {
